@@ -106,10 +106,10 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>Reads Resources/<path>.asset beside the program: one `field: value` line a serialized field.</summary>
+        /// <summary>Reads Assets/Resources/<path>.asset beside the program: one `field: value` line a serialized field.</summary>
         public static T Load<T>(string path) where T : Object
         {
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".asset");
+            string file = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources", path + ".asset");
             if (!File.Exists(file)) return null;
             var asset = (T)Activator.CreateInstance(typeof(T), true);
             asset.m_Name = Path.GetFileName(path);

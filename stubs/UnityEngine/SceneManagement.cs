@@ -5,6 +5,8 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+
+        public GameObject[] GetRootGameObjects() => Engine.roots.ToArray();
     }
 
     public static class SceneManager
