@@ -19,7 +19,7 @@ public class ClickCard : MonoBehaviour, IPointerClickHandler
         if (throw_card.model.is_select == true)
         {
             SelectedYes = false;
-            StartCoroutine(GameManager.instance.Select(throw_card));
+            GameManager.instance.startselect(throw_card);
         }
         
     }

@@ -3134,6 +3134,7 @@ public class GameManager : MonoBehaviour
                 {
 
                     CardController.instance.DestroyCard(card, player_0);
+                    remove_field_list(card.model);
                     if (instance.is_online) {
                         net_controller.instance.syn_field(card.model, instance.playerField, true);
                     }
@@ -3144,6 +3145,7 @@ public class GameManager : MonoBehaviour
                 if (card != null)
                 {
                     CardController.instance.DestroyCard(card, player_0);
+                    remove_field_list(card.model);
                     if (instance.is_online)
                     {
                         net_controller.instance.syn_field(card.model, instance.PlayerItemZone, true);
@@ -3159,7 +3161,8 @@ public class GameManager : MonoBehaviour
             {
                 if (card != null)
                 {
-                    CardController.instance.DestroyCard(card, player_0);
+                    CardController.instance.DestroyCard(card, player_1);
+                    remove_field_list(card.model);
                     if (instance.is_online) {
                         net_controller.instance.syn_field(card.model, instance.enemyField, true);
                     }

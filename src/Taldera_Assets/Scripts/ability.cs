@@ -734,7 +734,7 @@ public class ability : MonoBehaviour
                 break;
             case 37:
                 List<CardModel> monster = new List<CardModel>();
-                monster = GameManager.instance.serch_list_of_limit(false, false,true, false, null, false, false, null,GameManager.instance.player_0.deck);
+                monster = GameManager.instance.serch_list_of_limit(true, false,false, false, null, false, false, null,GameManager.instance.player_0.deck);
                 GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, monster[0]);
                 model.casted = true;
                 cardModel = new CardModel(37);
@@ -743,14 +743,14 @@ public class ability : MonoBehaviour
             case 38:
                 GameManager.instance.recovery_dafault_mana(1);
                 List<CardModel> magic = new List<CardModel>();
-                magic = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null, GameManager.instance.player_0.deck);
+                magic = GameManager.instance.serch_list_of_limit(false, false, true, false, null, false, false, null, GameManager.instance.player_0.deck);
                 GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, magic[0]);
                 model.casted = true;
                 cardModel = new CardModel(38);
                 GameManager.instance.ShowSkilInfo(cardModel);
                 break;
             case 40:
-                List<CardModel> cemetery_monster = GameManager.instance.serch_list_of_limit(true, false, false, false, 10, false, true, null, GameManager.instance.player_1.my_field);
+                List<CardModel> cemetery_monster = GameManager.instance.serch_list_of_limit(true, false, false, false, 10, false, true, null, GameManager.instance.player_0.cemetery);
                 StartCoroutine(GameManager.instance.select_card(cemetery_monster, 1, 1, "蘇生するモンスター", model));
                 break;
             case 41:

@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Spells, items and the skills that pick cards.</summary>
+public class SkillTests
+{
+    static GameObject Cast(int id, string zone)
+    {
+        GameObject card = Play.Give(id);
+        Play.Do("drag " + Play.PathOf(card) + " " + zone);
+        return card;
+    }
+
+    static void CpuDeck(int id)
+    {
+        Play.Gm.player_1.deck = new List<CardModel>();
+        for (int i = 0; i < 10; i++) Play.Gm.player_1.deck.Add(new CardModel(id) { ally = false, deck_id = 500 + i });
+    }
+
+    [Fact]
+    public void SpellCastFromTheHandGoesToTheCemetery()
+    {
+        GameManager gm = Play.Start(1);
+        GameObject spell = Cast(9, "SpellPanel");
+        Assert.True(spell == null);
+        Assert.Equal(0, gm.game_situation.Current_mana);
+        Assert.Equal(2, gm.game_situation.Default_mana);
+        Assert.Equal("エナジードリンク", Assert.Single(gm.player_0.cemetery).name);
+        Assert.Empty(gm.player_0.my_field);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ItemStaysInItsZoneAndItsTurnSkillRuns()
+    {
+        GameManager gm = Play.Start(4);
+        CpuDeck(40);
+        Play.Mana(2);
+        GameObject item = Cast(56, "ItemZone");
+        Assert.Equal(gm.PlayerItemZone, item.transform.parent);
+        Assert.Equal(0, gm.player_0.tanni);
+        Play.Do("click TurnEnd");
+        Assert.Equal(gm.PlayerItemZone, item.transform.parent);
+        Assert.Contains(item.GetComponent<CardController>().model, gm.player_0.my_field);
+        Assert.Equal(1, gm.player_0.tanni);
+        Assert.Contains("ItemZone/1: 履修登録", Play.Show());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ZonesTakeOnlyTheirKind()
+    {
+        GameManager gm = Play.Start(1);
+        Play.Mana(10);
+        GameObject monster = Play.Give(3);
+        Play.Do("drag " + Play.PathOf(monster) + " SpellPanel", "drag " + Play.PathOf(monster) + " ItemZone");
+        GameObject spell = Play.Give(9);
+        Play.Do("drag " + Play.PathOf(spell) + " MonsterZone");
+        Assert.Equal(gm.playerHand, monster.transform.parent);
+        Assert.Equal(gm.playerHand, spell.transform.parent);
+        Assert.Equal(10, gm.game_situation.Current_mana);
+    }
+
+    [Fact]
+    public void RedBlueDrawsAMonsterAndZuneASpell()
+    {
+        GameManager gm = Play.Start(1);
+        Play.Mana(10);
+        gm.player_0.deck.InsertRange(0, new[] { new CardModel(39), new CardModel(9), new CardModel(3) });
+        Cast(37, "SpellPanel");
+        Assert.Equal(3, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
+        Cast(38, "SpellPanel");
+        Assert.Equal(9, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void StrategicStudyRevivesAMonsterFromTheCemetery()
+    {
+        GameManager gm = Play.Start(3);
+        Play.Mana(10);
+        var dead = new CardModel(31) { ally = true, deck_id = 900 };
+        gm.player_0.cemetery.Add(dead);
+        Play.Enemy(22);
+        Cast(40, "SpellPanel");
+        Assert.Contains("cemeteryPanel/1: 睡眠打破", Play.Show());
+        Play.Do("click cemeteryPanel/1", "click Yes");
+        Assert.Contains("MonsterZone/1: 睡眠打破", Play.Show());
+        Assert.Contains(dead, gm.player_0.my_field);
+        Assert.Equal("戦略的内職", Assert.Single(gm.player_0.cemetery).name);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheTurnAfterTheScareStillDraws()
+    {
+        GameManager gm = Play.Start(2);
+        CpuDeck(40);
+        Play.Mana(6);
+        Cast(17, "SpellPanel");
+        Assert.Empty(gm.player_0.my_field);
+        int hand = gm.playerHand.childCount;
+        Play.Do("click TurnEnd");
+        Assert.Equal(hand + 1, gm.playerHand.childCount);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void InternDestroysTheEnemyFieldIntoTheEnemysCemetery()
+    {
+        GameManager gm = Play.Start(3);
+        Play.Mana(5);
+        CardModel enemy = Play.Enemy(22);
+        Cast(41, "SpellPanel");
+        Assert.Equal(14, gm.player_0.player_hp);
+        Assert.Equal(new[] { enemy }, gm.player_1.cemetery);
+        Assert.Empty(gm.player_1.my_field);
+        Assert.Equal("インターン", Assert.Single(gm.player_0.cemetery).name);
+    }
+
+    [Fact]
+    public void NoThenYesOnAnotherCardTakesTheSecond()
+    {
+        GameManager gm = Play.Start(1);
+        Play.Mana(5);
+        CardModel first = Play.Enemy(23);
+        CardModel second = Play.Enemy(31);
+        Cast(2, "MonsterZone");
+        Play.Do("click cemeteryPanel/1", "click No", "click cemeteryPanel/2", "click Yes");
+        Assert.Equal(new[] { second }, gm.player_1.cemetery);
+        Assert.Equal(new[] { first }, gm.player_1.my_field);
+        Assert.Empty(Host.Errors);
+    }
+}
