@@ -137,6 +137,8 @@ public static class Host
         }
         TextMeshProUGUI own = go.GetComponent<TextMeshProUGUI>();
         if (own != null && own.enabled && own.text != "") text.AppendLine(path + ": " + own.text);
+        Image image = go.GetComponent<Image>();
+        if (image != null && image.enabled && image.sprite != null && image.sprite.name != null) text.AppendLine(path + ": [" + image.sprite.name + "]");
         InputField field = go.GetComponent<InputField>();
         if (field != null) text.AppendLine(path + ": [" + field.text + "]");
         int n = 0;

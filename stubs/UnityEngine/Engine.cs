@@ -15,7 +15,7 @@ namespace UnityEngine
         /// <summary>Builds the named scene's objects; set by the host.</summary>
         public static Action<string> sceneLoader;
         /// <summary>Called once a frame after Update (Photon's message dispatch); returns whether it did anything.</summary>
-        public static Func<bool> frameHook;
+        internal static Func<bool> frameHook;
         public static float time;
         public static bool mouseButtonDown;
 
@@ -35,9 +35,9 @@ namespace UnityEngine
             go.m_Prefab = true;
         }
 
-        /// <summary>Whether anything waits on game time: a timed coroutine, a delayed Destroy, a tween, a scene load, a Start.</summary>
+        /// <summary>Whether anything waits on game time (a timed coroutine, a delayed Destroy, a tween, a scene load, a Start) or a network message can be delivered.</summary>
         public static bool Waiting =>
-            pendingScene != null || destroyQueue.Count > 0 || DG.Tweening.DOTween.tweens.Count > 0
+            pendingScene != null || destroyQueue.Count > 0 || DG.Tweening.DOTween.tweens.Count > 0 || Photon.Pun.PhotonNetwork.Deliverable
             || coroutines.Any(c => !c.done && (c.wait == null || c.wait is WaitForSeconds))
             || Behaviours().Any(b => !b.m_Started);
 
@@ -97,7 +97,7 @@ namespace UnityEngine
             return !go.m_Prefab && roots.Contains(go);
         }
 
-        static List<MonoBehaviour> Behaviours()
+        internal static List<MonoBehaviour> Behaviours()
         {
             var list = new List<MonoBehaviour>();
             foreach (GameObject root in roots.ToList()) CollectActive(root, list);

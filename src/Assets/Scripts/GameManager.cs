@@ -980,6 +980,7 @@ public class GameManager : MonoBehaviour
     //ターンを変える
     public void ChangeTurn()
     {
+        if (is_online && game_situation.turn_player == 0) net_controller.instance.send_turn_end();
         StartCoroutine("TurnChange");
     }
 
