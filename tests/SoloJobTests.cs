@@ -199,6 +199,7 @@ public class SoloJobTests
         Assert.Equal("maingame", Play.Scene);
         Play.Do("load title", "click Multi");
         Assert.Equal("matching", Play.Scene);
+        Photon.Pun.PhotonNetwork.Disconnect();
     }
 
     [Fact]
