@@ -141,6 +141,11 @@ public class OnlineTests : IDisposable
         Assert.Contains("Player/HP: 12", screen);
         Assert.Contains("EnemyPlayer/HP: 17", screen);
 
+        Send("receive_card_state", 31, 4, true, 6, 2);
+        Until(() => gm.player_1.my_field[0].power == 6);
+        Assert.Contains("EnemyField/1: 睡眠打破 / 3 / 6 / 2", Play.Show());
+        Assert.True(Host.Find("EnemyField/1").GetComponent<Animator>().GetBool("isRotate"));
+
         Send("receive_field", 31, 4, 3, 5, "playerField", true);
         Until(() => gm.player_1.my_field.Count == 0);
         Play.Do("wait 2");

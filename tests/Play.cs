@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -47,6 +48,23 @@ public static class Play
         Gm.add_field_list(model);
         Host.RunUntilIdle();
         return model;
+    }
+
+    /// <summary>Draws a card of this id and drags it to the zone.</summary>
+    public static GameObject Cast(int id, string zone)
+    {
+        GameObject card = Give(id);
+        Do("drag " + PathOf(card) + " " + zone);
+        return card;
+    }
+
+    public static CardController Summon(int id) => Cast(id, "MonsterZone").GetComponent<CardController>();
+
+    /// <summary>The CPU's deck made of one card, so that its turn is known.</summary>
+    public static void CpuDeck(int id)
+    {
+        Gm.player_1.deck = new List<CardModel>();
+        for (int i = 0; i < 10; i++) Gm.player_1.deck.Add(new CardModel(id) { ally = false, deck_id = 500 + i });
     }
 
     public static void Mana(int mana)

@@ -4,13 +4,6 @@ using Xunit;
 /// <summary>The rules that the solo jobs rest on.</summary>
 public class RuleTests
 {
-    static CardController Summon(int id)
-    {
-        GameObject card = Play.Give(id);
-        Play.Do("drag " + Play.PathOf(card) + " MonsterZone");
-        return card.GetComponent<CardController>();
-    }
-
     [Theory]
     [InlineData(35, 22, 2, 3, -1)]
     [InlineData(35, 22, 9, 3, 4)]
@@ -19,7 +12,7 @@ public class RuleTests
     {
         GameManager gm = Play.Start(3);
         Play.Mana(5);
-        CardController attacker = Summon(attackerId);
+        CardController attacker = Play.Summon(attackerId);
         CardModel defender = Play.Enemy(defenderId);
         defender.defence = defenderDefence;
         Play.Do("drag MonsterZone/1 EnemyField/1");
@@ -49,7 +42,7 @@ public class RuleTests
         Assert.Equal(gm.playerHand, costly.transform.parent);
         gm.game_situation.turn_player = 0;
 
-        for (int i = 0; i < 5; i++) Summon(45);
+        for (int i = 0; i < 5; i++) Play.Summon(45);
         GameObject sixth = Play.Give(45);
         Play.Do("drag " + Play.PathOf(sixth) + " MonsterZone");
         Assert.Equal(gm.playerHand, sixth.transform.parent);
@@ -62,17 +55,17 @@ public class RuleTests
     {
         GameManager gm = Play.Start(3);
         Play.Mana(10);
-        CardController sick = Summon(31);
+        CardController sick = Play.Summon(31);
         Play.Enemy(22);
         Play.Do("drag MonsterZone/1 EnemyField/1", "drag MonsterZone/1 EnemyPlayer");
         Assert.Equal(0, sick.model.now_att_count);
         Assert.Equal(2, gm.player_1.my_field[0].defence);
 
-        CardController shy = Summon(3);
+        CardController shy = Play.Summon(3);
         Play.Do("drag MonsterZone/2 EnemyPlayer");
         Assert.Equal(20, gm.player_1.player_hp);
 
-        CardController fast = Summon(33);
+        CardController fast = Play.Summon(33);
         Play.Enemy(23);
         Play.Do("drag MonsterZone/3 EnemyPlayer");
         Assert.Equal(20, gm.player_1.player_hp);

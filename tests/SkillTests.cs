@@ -5,24 +5,11 @@ using Xunit;
 /// <summary>Spells, items and the skills that pick cards.</summary>
 public class SkillTests
 {
-    static GameObject Cast(int id, string zone)
-    {
-        GameObject card = Play.Give(id);
-        Play.Do("drag " + Play.PathOf(card) + " " + zone);
-        return card;
-    }
-
-    static void CpuDeck(int id)
-    {
-        Play.Gm.player_1.deck = new List<CardModel>();
-        for (int i = 0; i < 10; i++) Play.Gm.player_1.deck.Add(new CardModel(id) { ally = false, deck_id = 500 + i });
-    }
-
     [Fact]
     public void SpellCastFromTheHandGoesToTheCemetery()
     {
         GameManager gm = Play.Start(1);
-        GameObject spell = Cast(9, "SpellPanel");
+        GameObject spell = Play.Cast(9, "SpellPanel");
         Assert.True(spell == null);
         Assert.Equal(0, gm.game_situation.Current_mana);
         Assert.Equal(2, gm.game_situation.Default_mana);
@@ -35,9 +22,9 @@ public class SkillTests
     public void ItemStaysInItsZoneAndItsTurnSkillRuns()
     {
         GameManager gm = Play.Start(4);
-        CpuDeck(40);
+        Play.CpuDeck(40);
         Play.Mana(2);
-        GameObject item = Cast(56, "ItemZone");
+        GameObject item = Play.Cast(56, "ItemZone");
         Assert.Equal(gm.PlayerItemZone, item.transform.parent);
         Assert.Equal(0, gm.player_0.tanni);
         Play.Do("click TurnEnd");
@@ -68,9 +55,9 @@ public class SkillTests
         GameManager gm = Play.Start(1);
         Play.Mana(10);
         gm.player_0.deck.InsertRange(0, new[] { new CardModel(39), new CardModel(9), new CardModel(3) });
-        Cast(37, "SpellPanel");
+        Play.Cast(37, "SpellPanel");
         Assert.Equal(3, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
-        Cast(38, "SpellPanel");
+        Play.Cast(38, "SpellPanel");
         Assert.Equal(9, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
         Assert.Empty(Host.Errors);
     }
@@ -83,7 +70,7 @@ public class SkillTests
         var dead = new CardModel(31) { ally = true, deck_id = 900 };
         gm.player_0.cemetery.Add(dead);
         Play.Enemy(22);
-        Cast(40, "SpellPanel");
+        Play.Cast(40, "SpellPanel");
         Assert.Contains("cemeteryPanel/1: 睡眠打破", Play.Show());
         Play.Do("click cemeteryPanel/1", "click Yes");
         Assert.Contains("MonsterZone/1: 睡眠打破", Play.Show());
@@ -96,9 +83,9 @@ public class SkillTests
     public void TheTurnAfterTheScareStillDraws()
     {
         GameManager gm = Play.Start(2);
-        CpuDeck(40);
+        Play.CpuDeck(40);
         Play.Mana(6);
-        Cast(17, "SpellPanel");
+        Play.Cast(17, "SpellPanel");
         Assert.Empty(gm.player_0.my_field);
         int hand = gm.playerHand.childCount;
         Play.Do("click TurnEnd");
@@ -112,7 +99,7 @@ public class SkillTests
         GameManager gm = Play.Start(3);
         Play.Mana(5);
         CardModel enemy = Play.Enemy(22);
-        Cast(41, "SpellPanel");
+        Play.Cast(41, "SpellPanel");
         Assert.Equal(14, gm.player_0.player_hp);
         Assert.Equal(new[] { enemy }, gm.player_1.cemetery);
         Assert.Empty(gm.player_1.my_field);
@@ -126,7 +113,7 @@ public class SkillTests
         Play.Mana(5);
         CardModel first = Play.Enemy(23);
         CardModel second = Play.Enemy(31);
-        Cast(2, "MonsterZone");
+        Play.Cast(2, "MonsterZone");
         Play.Do("click cemeteryPanel/1", "click No", "click cemeteryPanel/2", "click Yes");
         Assert.Equal(new[] { second }, gm.player_1.cemetery);
         Assert.Equal(new[] { first }, gm.player_1.my_field);

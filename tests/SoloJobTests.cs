@@ -6,20 +6,6 @@ using Xunit;
 /// <summary>One test a job of a solo game, typed in as a user would.</summary>
 public class SoloJobTests
 {
-    static CardController Summon(int id)
-    {
-        GameObject card = Play.Give(id);
-        Play.Do("drag " + Play.PathOf(card) + " MonsterZone");
-        return card.GetComponent<CardController>();
-    }
-
-    /// <summary>The CPU's deck made of one card, so that its turn is known.</summary>
-    static void CpuDeck(int id)
-    {
-        Play.Gm.player_1.deck = new List<CardModel>();
-        for (int i = 0; i < 10; i++) Play.Gm.player_1.deck.Add(new CardModel(id) { ally = false, deck_id = 500 + i });
-    }
-
     [Fact]
     public void ChoosingDeckAndAvatarStartsTheGame()
     {
@@ -48,7 +34,7 @@ public class SoloJobTests
     {
         GameManager gm = Play.Start(4);
         Play.Mana(2);
-        CardController card = Summon(53);
+        CardController card = Play.Summon(53);
         Assert.Equal(gm.playerField, card.transform.parent);
         Assert.Contains(card.model, gm.player_0.my_field);
         Assert.Equal(0, gm.game_situation.Current_mana);
@@ -61,7 +47,7 @@ public class SoloJobTests
     {
         GameManager gm = Play.Start(3);
         Play.Mana(5);
-        Summon(33);
+        Play.Summon(33);
         CardModel enemy = Play.Enemy(22);
         Play.Do("drag MonsterZone/1 EnemyField/1");
         Assert.Equal(new[] { "遅起き" }, gm.player_0.cemetery.ConvertAll(c => c.name));
@@ -75,9 +61,9 @@ public class SoloJobTests
     public void TheBlowAfterHpZeroWins()
     {
         GameManager gm = Play.Start(3);
-        CpuDeck(40);
+        Play.CpuDeck(40);
         Play.Mana(5);
-        Summon(33);
+        Play.Summon(33);
         Play.Do("drag MonsterZone/1 EnemyPlayer");
         Assert.Contains("EnemyPlayer/HP: 18", Play.Show());
         gm.player_1.player_hp = 2;
@@ -93,7 +79,7 @@ public class SoloJobTests
     public void TurnEndPlaysTheCpuAndGivesTheTurnBack()
     {
         GameManager gm = Play.Start(2);
-        CpuDeck(22);
+        Play.CpuDeck(22);
         Play.Do("click TurnEnd");
         Assert.Equal("一般E科学生", Assert.Single(gm.player_1.my_field).name);
         Assert.Equal(19, gm.player_0.player_hp);
@@ -111,7 +97,7 @@ public class SoloJobTests
     public void TheCpusBlowAfterHpZeroLoses()
     {
         GameManager gm = Play.Start(2);
-        CpuDeck(40);
+        Play.CpuDeck(40);
         Play.Enemy(22);
         gm.player_0.player_hp = 1;
         Play.Do("click TurnEnd");
@@ -128,7 +114,7 @@ public class SoloJobTests
         Play.Mana(5);
         CardModel shielder = Play.Enemy(23);
         Play.Enemy(22);
-        Summon(2);
+        Play.Summon(2);
         Assert.Contains("cemeteryPanel/1: 一般M科学生", Play.Show());
         Play.Do("click cemeteryPanel/1");
         Assert.Contains("YesNoPanel/Cardname: 敵の 一般M科学生", Play.Show());
@@ -143,8 +129,8 @@ public class SoloJobTests
     public void TanniCounterGrowsWhenKurotenAttacks()
     {
         GameManager gm = Play.Start(4);
-        CpuDeck(40);
-        Summon(45);
+        Play.CpuDeck(40);
+        Play.Summon(45);
         Play.Do("click TurnEnd");
         Play.Enemy(22);
         Play.Do("drag MonsterZone/1 EnemyField/1");
@@ -170,7 +156,7 @@ public class SoloJobTests
     {
         GameManager gm = Play.Start(3);
         Play.Mana(5);
-        Summon(33);
+        Play.Summon(33);
         Play.Enemy(22);
         Play.Do("drag MonsterZone/1 EnemyField/1", "click Cemetery");
         Assert.Contains("cemeteryPanel/1: 遅起き", Play.Show());
