@@ -18,10 +18,7 @@ using UnityEngine;
 
 namespace Photon.Realtime
 {
-    public class Player
-    {
-        public string NickName;
-    }
+    public class Player { }
 }
 
 namespace Photon.Pun
@@ -31,16 +28,16 @@ namespace Photon.Pun
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class PunRPC : Attribute { }
 
-    public class ServerSettings
+    public class AppSettings
     {
         /// <summary>Where the rooms are: 127.0.0.1 unless the environment sets PHOTON_SERVER / PHOTON_PORT.</summary>
         public string Server = Environment.GetEnvironmentVariable("PHOTON_SERVER") ?? "127.0.0.1";
         public int Port = int.TryParse(Environment.GetEnvironmentVariable("PHOTON_PORT"), out int port) ? port : 5055;
     }
 
-    public class PhotonServerSettingsAsset
+    public class ServerSettings
     {
-        public ServerSettings AppSettings = new ServerSettings();
+        public AppSettings AppSettings = new AppSettings();
     }
 
     public class PhotonView : MonoBehaviour
@@ -64,7 +61,7 @@ namespace Photon.Pun
 
     public static class PhotonNetwork
     {
-        public static readonly PhotonServerSettingsAsset PhotonServerSettings = new PhotonServerSettingsAsset();
+        public static readonly ServerSettings PhotonServerSettings = new ServerSettings();
         public static bool IsMasterClient { get; private set; }
         public static bool InRoom { get; private set; }
 

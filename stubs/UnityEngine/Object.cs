@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null);
-
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
 
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
@@ -67,8 +65,6 @@ namespace UnityEngine
         public string tag { get { Check(); return m_Tag; } set { Check(); m_Tag = value; } }
 
         public bool activeSelf { get { Check(); return m_Active; } }
-
-        public bool activeInHierarchy { get { Check(); return ActiveInHierarchy; } }
 
         internal bool ActiveInHierarchy => m_Active && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.ActiveInHierarchy);
 
@@ -125,7 +121,7 @@ namespace UnityEngine
 
         static GameObject Find(GameObject go, string name)
         {
-            if (!go.m_Active || go.m_Prefab) return null;
+            if (!go.m_Active) return null;
             if (go.m_Name == name) return go;
             foreach (Transform child in go.m_Transform.children)
             {

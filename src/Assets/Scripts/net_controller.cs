@@ -82,17 +82,20 @@ public class net_controller : MonoBehaviourPunCallbacks
     void receive_field(int card_id, int deck_id, int power, int defence, string zone, bool death)
     {
         GameManager gm = GameManager.instance;
-        if (zone == "playerField")
+        if (zone == "playerField" || zone == "PlayerItemZone")
         {
             CardModel card = death ? find(gm.player_1.my_field, deck_id) : new_model(card_id, deck_id, false, power, defence);
-            if (card != null) gm.enemy_field_syn(card, death);
-        }
-        else if (zone == "PlayerItemZone")
-        {
-            CardModel card = death ? find(gm.player_1.my_field, deck_id) : new_model(card_id, deck_id, false, power, defence);
-            //enemy_item_synは破壊のときallyを反転させてから取り除く
-            if (card != null) card.ally = death;
-            if (card != null) gm.enemy_item_syn(card, death);
+            if (card == null) return;
+            if (zone == "playerField")
+            {
+                gm.enemy_field_syn(card, death);
+            }
+            else
+            {
+                //enemy_item_synは破壊のときallyを反転させてから取り除くので、送る側から見たallyで渡す
+                card.ally = death;
+                gm.enemy_item_syn(card, death);
+            }
         }
         else if (zone == "enemyField")
         {
