@@ -29,11 +29,7 @@ namespace UnityEngine
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         /// <summary>Takes a built object out of the scene: a prefab gets no Awake, Start or Update and is not found.</summary>
-        public static void MakePrefab(GameObject go)
-        {
-            roots.Remove(go);
-            go.m_Prefab = true;
-        }
+        public static void MakePrefab(GameObject go) => roots.Remove(go);
 
         /// <summary>Whether anything waits on game time (a timed coroutine, a delayed Destroy, a tween, a scene load, a Start) or a network message can be delivered.</summary>
         public static bool Waiting =>
@@ -94,7 +90,7 @@ namespace UnityEngine
         internal static bool InScene(GameObject go)
         {
             while (go.m_Transform.m_Parent != null) go = go.m_Transform.m_Parent.m_GameObject;
-            return !go.m_Prefab && roots.Contains(go);
+            return roots.Contains(go);
         }
 
         internal static List<MonoBehaviour> Behaviours()

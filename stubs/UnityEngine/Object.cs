@@ -45,7 +45,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool m_Active = true;
-        [NonSerialized] internal bool m_Prefab;
         [NonSerialized] internal readonly Transform m_Transform;
         [NonSerialized] internal string m_Tag = "Untagged";
 
@@ -72,7 +71,7 @@ namespace UnityEngine
         {
             Check();
             m_Active = value;
-            if (value && ActiveInHierarchy && !m_Prefab && Engine.InScene(this)) Engine.AwakeTree(this);
+            if (value && ActiveInHierarchy && Engine.InScene(this)) Engine.AwakeTree(this);
         }
 
         public T AddComponent<T>() where T : Component, new()
