@@ -47,8 +47,8 @@ public static class Host
         {
             case "quit": return false;
             case "load": SceneManager.LoadScene(words[1]); break;
-            case "click": Click(Find(words[1])); break;
-            case "drag": Drag(Find(words[1]), Find(words[2])); break;
+            case "click": if (!UnderPanel(words[1])) Click(Find(words[1])); break;
+            case "drag": if (!UnderPanel(words[1]) && !UnderPanel(words[2])) Drag(Find(words[1]), Find(words[2])); break;
             case "type": Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : ""; break;
             case "mouse":
                 Engine.mouseButtonDown = true;
@@ -75,6 +75,18 @@ public static class Host
         CardController[] cards = Cards(go.transform);
         int n = int.Parse(parts[1]);
         return n >= 1 && n <= cards.Length ? cards[n - 1].gameObject : null;
+    }
+
+    /// <summary>As in Unity, where the panel's image takes the pointer: while BackPanel or DontTouchPanel is up,
+    /// only what is drawn above it (cemeteryPanel and its cards, Yes, No, Close) takes a click or a drag.</summary>
+    static bool UnderPanel(string name)
+    {
+        GameManager gm = GameManager.instance;
+        if (gm == null) return false;
+        GameObject panel = gm.backPanel.activeSelf ? gm.backPanel : gm.DontTouchPanal.activeSelf ? gm.DontTouchPanal : null;
+        if (panel == null || name.Split('/')[0] == "cemeteryPanel" || name == "Yes" || name == "No" || name == "Close") return false;
+        Out.WriteLine(name + " is under " + panel.name + ": nothing happens");
+        return true;
     }
 
     static CardController[] Cards(Transform zone)

@@ -115,6 +115,31 @@ public class OnlineTests : IDisposable
         Receive("receive_turn_end");
         Assert.Equal(1, gm.game_situation.turn_player);
 
+        Send("receive_lose_flag");
+        Until(() => Play.Scene == "End_win");
+        Receive("receive_win_flag");
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void TheCopyThatWaitsCantEndTheTurn()
+    {
+        GameManager gm = JoinCarolsRoom();
+        Play.Do("click TurnEnd");
+        Assert.Equal(1, gm.game_situation.turn_player);
+        Assert.Contains("WhoTurn: 敵のターン", Play.Show());
+    }
+
+    [Fact]
+    public void HittingYourselfAtHpZeroLoses()
+    {
+        GameManager gm = JoinCarolsRoom();
+        Send("receive_turn_end");
+        Until(() => gm.game_situation.turn_player == 0);
+        gm.player_0.player_hp = 0;
+        Play.Mana(3);
+        Play.Summon(31);
+        Receive("receive_lose_flag");
         Send("receive_win_flag");
         Until(() => Play.Scene == "End_lose");
         Assert.Empty(Host.Errors);

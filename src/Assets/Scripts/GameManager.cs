@@ -3053,7 +3053,7 @@ public class GameManager : MonoBehaviour
             if (instance.is_online)
             {
                 Debug.Log("対戦から退出します...");
-                instance.win();
+                net_controller.instance.send_lose_flag();
             }
             else
             {

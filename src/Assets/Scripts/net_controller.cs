@@ -183,6 +183,18 @@ public class net_controller : MonoBehaviourPunCallbacks
         GameManager.instance.defeat();
     }
 
+    //負けた(相手が勝ち、相手から勝ったことが返ってくる)
+    public void send_lose_flag()
+    {
+        photonView.RPC("receive_lose_flag", RpcTarget.Others);
+    }
+
+    [PunRPC]
+    void receive_lose_flag()
+    {
+        GameManager.instance.win();
+    }
+
     //相手の基本マナ
     public void send_enemy_default_mana(int mana)
     {
