@@ -43,20 +43,26 @@ public static class Host
     {
         string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
-        switch (words[0])
+        int arguments = words[0] == "drag" ? 2 : words[0] == "load" || words[0] == "click" || words[0] == "type" || words[0] == "wait" ? 1 : 0;
+        switch (words.Length > arguments ? words[0] : "")
         {
             case "quit": return false;
             case "load": SceneManager.LoadScene(words[1]); break;
             case "click": if (!UnderPanel(words[1])) Click(Find(words[1])); break;
             case "drag": if (!UnderPanel(words[1]) && !UnderPanel(words[2])) Drag(Find(words[1]), Find(words[2])); break;
-            case "type": Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : ""; break;
+            case "type":
+                InputField field = Find(words[1])?.GetComponent<InputField>();
+                if (field == null) Out.WriteLine("no such object");
+                else field.text = words.Length > 2 ? words[2] : "";
+                break;
             case "mouse":
                 Engine.mouseButtonDown = true;
                 Engine.Step(FrameTime);
                 Engine.mouseButtonDown = false;
                 break;
             case "wait":
-                float until = Engine.time + float.Parse(words[1], CultureInfo.InvariantCulture);
+                if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) { Out.WriteLine("wait <seconds>"); return true; }
+                float until = Engine.time + seconds;
                 while (Engine.time < until) Engine.Step(FrameTime);
                 break;
             case "show": Out.Write(Show()); return true;
@@ -73,7 +79,7 @@ public static class Host
         GameObject go = GameObject.Find(parts[0]);
         if (go == null || parts.Length == 1) return go;
         CardController[] cards = Cards(go.transform);
-        int n = int.Parse(parts[1]);
+        int.TryParse(parts[1], out int n);
         return n >= 1 && n <= cards.Length ? cards[n - 1].gameObject : null;
     }
 

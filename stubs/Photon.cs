@@ -19,6 +19,12 @@ using UnityEngine;
 namespace Photon.Realtime
 {
     public class Player { }
+
+    /// <summary>The room's size, which the Photon server keeps; the stand-in's room always holds two.</summary>
+    public class RoomOptions
+    {
+        public int MaxPlayers;
+    }
 }
 
 namespace Photon.Pun
@@ -104,7 +110,7 @@ namespace Photon.Pun
             incoming.Enqueue("\"OnJoinedRoom\"");
         }
 
-        public static void CreateRoom(string roomName)
+        public static void CreateRoom(string roomName, RoomOptions roomOptions = null)
         {
             listener = new TcpListener(IPAddress.Parse(PhotonServerSettings.AppSettings.Server), PhotonServerSettings.AppSettings.Port);
             try { listener.Start(); }

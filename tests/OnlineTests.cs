@@ -169,12 +169,17 @@ public class OnlineTests : IDisposable
         Send("receive_card_state", 31, 4, true, 6, 2);
         Until(() => gm.player_1.my_field[0].power == 6);
         Assert.Contains("EnemyField/1: 睡眠打破 / 3 / 6 / 2", Play.Show());
-        Assert.True(Host.Find("EnemyField/1").GetComponent<Animator>().GetBool("isRotate"));
+        Assert.False(Host.Find("EnemyField/1").GetComponent<Animator>().GetBool("isRotate"));
 
         Send("receive_field", 31, 4, 3, 5, "playerField", true);
         Until(() => gm.player_1.my_field.Count == 0);
         Play.Do("wait 2");
         Assert.DoesNotContain("EnemyField/1", Play.Show());
+
+        for (int i = 0; i < 5; i++) gm.CreateCard(new CardModel(12) { ally = true, deck_id = 90 + i }, gm.PlayerItemZone);
+        Send("receive_field", 12, 8, 0, 0, "PlayerItemZone", false);
+        Until(() => gm.player_1.my_field.Count == 1);
+        Assert.Contains("EnemyItemZone/1: 高専病", Play.Show());
 
         joiner.Close();
         Until(() => Play.Scene == "title");

@@ -74,6 +74,22 @@ public class RuleTests
     }
 
     [Fact]
+    public void ACardWithTwoAttacksHitsThePlayerBothTimes()
+    {
+        GameManager gm = Play.Start(3);
+        Play.Mana(5);
+        CardController card = Play.Summon(33);
+        card.model.can_att_count = 2;
+        Play.Do("drag MonsterZone/1 EnemyPlayer");
+        Assert.Equal(18, gm.player_1.player_hp);
+        Assert.False(card.GetComponent<Animator>().GetBool("isRotate"));
+        Play.Do("drag MonsterZone/1 EnemyPlayer");
+        Assert.Equal(16, gm.player_1.player_hp);
+        Assert.True(card.GetComponent<Animator>().GetBool("isRotate"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void EmptyDeckSaysSo()
     {
         GameManager gm = Play.Start(1);

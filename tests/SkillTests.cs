@@ -50,6 +50,26 @@ public class SkillTests
     }
 
     [Fact]
+    public void StudentsGainOnlyWithTheIllnessOnTheField()
+    {
+        GameManager gm = Play.Start(2);
+        Play.Mana(10);
+        gm.player_0.cemetery.Add(new CardModel(22));
+        gm.player_0.deck.Insert(0, new CardModel(12) { ally = true, deck_id = 800 });
+        int deck = gm.player_0.deck.Count;
+        CardModel plain19 = Play.Summon(19).model, plain22 = Play.Summon(22).model;
+        Assert.Equal(new[] { 2, 3, 1, 2 }, new[] { plain19.power, plain19.defence, plain22.power, plain22.defence });
+        Assert.Equal(deck, gm.player_0.deck.Count);
+
+        gm.CreateCard(new CardModel(12) { ally = true, deck_id = 801 }, gm.PlayerItemZone);
+        CardModel ill19 = Play.Summon(19).model, ill22 = Play.Summon(22).model;
+        Assert.Equal(new[] { 3, 4, 2, 4 }, new[] { ill19.power, ill19.defence, ill22.power, ill22.defence });
+        Assert.Equal(deck - 1, gm.player_0.deck.Count);
+        Assert.Equal(12, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void RedBlueDrawsAMonsterAndZuneASpell()
     {
         GameManager gm = Play.Start(1);
@@ -59,6 +79,24 @@ public class SkillTests
         Assert.Equal(3, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
         Play.Cast(38, "SpellPanel");
         Assert.Equal(9, gm.player_0.my_hand[gm.player_0.my_hand.Count - 1].cardID);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void SkillsThatFindNothingInTheDeckStillFinish()
+    {
+        GameManager gm = Play.Start(1);
+        Play.CpuDeck(40);
+        Play.Mana(10);
+        gm.player_0.deck.RemoveAll(card => card.isMonster);
+        Play.Cast(37, "SpellPanel");
+        Assert.Equal(37, Assert.Single(gm.player_0.cemetery).cardID);
+        Assert.Equal(10 - gm.player_0.cemetery[0].cost, gm.game_situation.Current_mana);
+        Play.Cast(4, "ItemZone");
+        gm.player_0.deck.Clear();
+        Play.Do("click TurnEnd");
+        Assert.Equal(0, gm.game_situation.turn_player);
+        Assert.Contains("WhoTurn: あなたのターン", Play.Show());
         Assert.Empty(Host.Errors);
     }
 

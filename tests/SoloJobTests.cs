@@ -94,6 +94,20 @@ public class SoloJobTests
     }
 
     [Fact]
+    public void TheCpuSummonsNoMoreThanAFieldOfFive()
+    {
+        GameManager gm = Play.Start(2);
+        Play.CpuDeck(22);
+        for (int i = 0; i < 4; i++) Play.Enemy(22);
+        gm.CPUhandCard.AddRange(new[] { new CardModel(22) { deck_id = 600 }, new CardModel(22) { deck_id = 601 } });
+        gm.game_situation.Enemy_Default_mana = 9;
+        Play.Do("click TurnEnd");
+        Assert.Equal(5, gm.enemyField.childCount);
+        Assert.Equal(5, gm.player_1.my_field.Count);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void TheCpusBlowAfterHpZeroLoses()
     {
         GameManager gm = Play.Start(2);

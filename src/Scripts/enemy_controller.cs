@@ -21,6 +21,7 @@ public class enemy_controller : MonoBehaviour
     public Image damage_effect_0;
     public Image damage_effect_1;
     public bool canWin = false;
+    private Coroutine closing;
 
 
     private void Awake()
@@ -66,6 +67,7 @@ public void attack_player(int power)
             {
                 SceneManager.LoadScene("End_win");
             }
+            return;
         }
         //もしplayerが生き残る場合
         if (enemy_hp > power)
@@ -110,7 +112,11 @@ public void attack_player(int power)
             damage_text_1.enabled = true;
             damage_text_1.text = damage.ToString();
         }
-        StartCoroutine(close_damage());
+        if (closing != null)
+        {
+            StopCoroutine(closing);
+        }
+        closing = StartCoroutine(close_damage());
     }
     public IEnumerator close_damage()
     {

@@ -418,7 +418,7 @@ public class GameManager : MonoBehaviour
         {
             max--;
 
-            int tmp_num = rnd.Next(max);
+            int tmp_num = rnd.Next(max + 1);
 
             int tmp = card_id_list[tmp_num];
             card_id_list[tmp_num] = card_id_list[max];
@@ -707,7 +707,7 @@ public class GameManager : MonoBehaviour
                     CardView view = model.game_obj.GetComponent<CardView>();
                     control.view_calc(model);
                     
-                    view.CardWoYokonisuru(control);
+                    view.CardWoModosu(control);
                     if (!(model.can_att_count > model.now_att_count))
                     {
                         view.CardWoYokonisuru(control);
@@ -1259,7 +1259,7 @@ public class GameManager : MonoBehaviour
             remove_field_list(card);
             card.game_obj.GetComponent<CardController>().DestroyCard(card.game_obj.GetComponent<CardController>(), instance.player_1);
         } else {
-            if (playerfieldcard.Length < 5) {
+            if (myhandcard.Length < 5) {
                 add_field_list(card);
                 CreateCard(card, enemyItemzone);
             }
@@ -1542,7 +1542,7 @@ public class GameManager : MonoBehaviour
     {
         
         CardModel new_model = new CardModel(model.cardID);
-        new_model.deck_id = player_0.now_maxID;
+        new_model.deck_id = player_0.now_maxID + 1;
 
         player_0.now_maxID += 1;
         player_0.deck.Add(new_model);
@@ -1630,7 +1630,7 @@ public class GameManager : MonoBehaviour
             {
                 if (enemyItemzone.childCount <= 4)
                 {
-                    CreateCard(model, enemyField);
+                    CreateCard(model, enemyItemzone);
                     add_field_list(model);
                     model.turncnt = instance.game_situation.turn_cnt;
                     anim = model.game_obj.gameObject.GetComponent<Animator>();
@@ -1830,7 +1830,7 @@ public class GameManager : MonoBehaviour
                 {
                     foreach (CardModel model in list)
                     {
-                        if ((model.isMonster || model.isSpell) && model.cost <= cost)
+                        if ((model.isMonster || model.isSpell) && model.cost == cost)
                         {
                             returnlist.Add(model);
                         }
@@ -2842,8 +2842,11 @@ public class GameManager : MonoBehaviour
     {
 
         CardController[] MyFieldCardList = enemyField.GetComponentsInChildren<CardController>();
-        CPUhandCard.Add(player_1.deck[0]);
-        player_1.deck.RemoveAt(0);
+        if (player_1.deck.Count > 0)
+        {
+            CPUhandCard.Add(player_1.deck[0]);
+            player_1.deck.RemoveAt(0);
+        }
         Debug.Log("CPU hand count " + CPUhandCard.Count);
         Debug.Log("cpuON");
         List<CardModel> cardsToRemove = new List<CardModel>();
@@ -2865,6 +2868,7 @@ public class GameManager : MonoBehaviour
                             {
                                 
                                 CreateCard(card, enemyField);
+                                MyFieldCardList = enemyField.GetComponentsInChildren<CardController>();
                                 
                                 add_field_list(card);
                                 lost_enemymana(card.cost);
@@ -3059,6 +3063,7 @@ public class GameManager : MonoBehaviour
             {
                 SceneManager.LoadScene("End_lose");
             }
+            return;
         }
         
         

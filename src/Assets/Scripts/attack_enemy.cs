@@ -23,21 +23,21 @@ public class attack_enemy : MonoBehaviour, IDropHandler
             if ((attackCard.model.now_att_count) == (attackCard.model.can_att_count))
             {
                 a.CardWoYokonisuru(attackCard);
-                if (GameManager.instance.is_online)
-                {
-                    net_controller.instance.send_player_att_anim(attackCard.model);
-                }
-                attackedCard.attack_player(attackCard.model.power);
-                attackCard.movement.attck_enemy_anim(GameManager.instance.player_1);
-                GameManager.instance.PlaySE(punch_SE);
-
-                if (GameManager.instance.is_online)
-                {
-                    net_controller.instance.send_players_hp();
-                }
-
-                return;
             }
+            if (GameManager.instance.is_online)
+            {
+                net_controller.instance.send_player_att_anim(attackCard.model);
+            }
+            attackedCard.attack_player(attackCard.model.power);
+            attackCard.movement.attck_enemy_anim(GameManager.instance.player_1);
+            GameManager.instance.PlaySE(punch_SE);
+
+            if (GameManager.instance.is_online)
+            {
+                net_controller.instance.send_players_hp();
+            }
+
+            return;
             }
             else
             {

@@ -332,6 +332,10 @@ public class ability : MonoBehaviour
             case 3:
                 break;
             case 4:
+                if (GameManager.instance.player_0.deck.Count == 0)
+                {
+                    break;
+                }
                 int num = 0;
                 CardModel next_card = GameManager.instance.player_0.deck[num];
                 GameManager.instance.player_0.deck.Remove(next_card);
@@ -483,7 +487,10 @@ public class ability : MonoBehaviour
                 else
                 {
                     List<CardModel> cl = GameManager.instance.serch_list_of_limit(false, true, false, false, null, false, false, "高専病", GameManager.instance.player_0.deck);
-                    GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0,cl[0]);
+                    if (cl.Count > 0)
+                    {
+                        GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0,cl[0]);
+                    }
                 }
                 break;
             case 16:
@@ -530,8 +537,11 @@ public class ability : MonoBehaviour
                 }
                 List<CardModel> gaku =GameManager.instance.serch_list_of_limit(true, true, true, true, null, false, false, "学生", GameManager.instance.player_0.cemetery);
                 model.con = con;
-                model.power += gaku.Count;
-                model.defence += gaku.Count;
+                if (GameManager.instance.FieldItemCount > 0)
+                {
+                    model.power += gaku.Count;
+                    model.defence += gaku.Count;
+                }
 
                 con.model = model;
                 con.view_calc(model);
@@ -577,8 +587,6 @@ public class ability : MonoBehaviour
                 break;
             case 22:
                 Debug.Log("高専病　あるよ（笑）");
-                List<CardModel> FieldCard = GameManager.instance.serch_list_of_limit(false, true, false, false, null, false, false, null, GameManager.instance.player_0.deck);
-                GameManager.instance.Draw_select(GameManager.instance.playerHand,GameManager.instance.player_0,FieldCard[0]);
 
                 GameManager.instance.GetItemFieldCard("高専病");
                 if (GameManager.instance.FieldItemCount > 0)
@@ -592,6 +600,11 @@ public class ability : MonoBehaviour
                 
                 if (GameManager.instance.FieldItemCount > 0)      
                 {
+                    List<CardModel> FieldCard = GameManager.instance.serch_list_of_limit(false, true, false, false, null, false, false, null, GameManager.instance.player_0.deck);
+                    if (FieldCard.Count > 0)
+                    {
+                        GameManager.instance.Draw_select(GameManager.instance.playerHand,GameManager.instance.player_0,FieldCard[0]);
+                    }
                     model.con = con;
                     model.power += 1;
                     model.defence += 2;
@@ -634,8 +647,11 @@ public class ability : MonoBehaviour
                 if (GameManager.instance.FieldItemCount > 0)
                 {
                     List<CardModel> cl = GameManager.instance.serch_list_of_limit(true, true, true, false, null, false, false, "A科", GameManager.instance.player_0.deck);
-                    cl[0].cost--;
-                    GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, cl[0]);
+                    if (cl.Count > 0)
+                    {
+                        cl[0].cost--;
+                        GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, cl[0]);
+                    }
                 }
                 break;
             case 25:
@@ -684,7 +700,7 @@ public class ability : MonoBehaviour
                 GameManager.instance.ShowSkilInfo(cardModel);
                 break;
             case 30:
-                GameManager.instance.attack_playerToPlayer(2);
+                GameManager.instance.attack_playerToPlayer(1);
                 GameManager.instance.Draw_skill();
                 cardModel = new CardModel(30);
                 GameManager.instance.ShowSkilInfo(cardModel);
@@ -712,7 +728,7 @@ public class ability : MonoBehaviour
                 GameManager.instance.ShowSkilInfo(cardModel);
                 break;
             case 35:
-                GameManager.instance.attack_playerToPlayer(3);
+                GameManager.instance.attack_playerToPlayer(2);
                 break;
             case 36:
                 int rand = Random.Range(1, 3);
@@ -735,7 +751,10 @@ public class ability : MonoBehaviour
             case 37:
                 List<CardModel> monster = new List<CardModel>();
                 monster = GameManager.instance.serch_list_of_limit(true, false,false, false, null, false, false, null,GameManager.instance.player_0.deck);
-                GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, monster[0]);
+                if (monster.Count > 0)
+                {
+                    GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, monster[0]);
+                }
                 model.casted = true;
                 cardModel = new CardModel(37);
                 GameManager.instance.ShowSkilInfo(cardModel);
@@ -744,7 +763,10 @@ public class ability : MonoBehaviour
                 GameManager.instance.recovery_dafault_mana(1);
                 List<CardModel> magic = new List<CardModel>();
                 magic = GameManager.instance.serch_list_of_limit(false, false, true, false, null, false, false, null, GameManager.instance.player_0.deck);
-                GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, magic[0]);
+                if (magic.Count > 0)
+                {
+                    GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, magic[0]);
+                }
                 model.casted = true;
                 cardModel = new CardModel(38);
                 GameManager.instance.ShowSkilInfo(cardModel);
@@ -854,7 +876,7 @@ public class ability : MonoBehaviour
                 break;
             case 53:
                 GameManager.instance.Draw_skill();
-                if (!GameManager.instance.check_tanni(3))
+                if (!GameManager.instance.check_tanni(4))
                 {
                     GameManager.instance.add_remove_tanni(1);
                 }
@@ -952,9 +974,13 @@ public class ability : MonoBehaviour
         switch (card_id)
         {
             case 4:
+                if (GameManager.instance.player_0.deck.Count == 0)
+                {
+                    break;
+                }
                 int num = 0;
                 CardModel next_card = GameManager.instance.player_0.deck[0];
-                if (next_card.cardID == 4)
+                if (next_card.cardID == 4 && GameManager.instance.player_0.deck.Count > 1)
                 {
                     num++;
                     next_card = GameManager.instance.player_0.deck[num];
@@ -1013,7 +1039,7 @@ public class ability : MonoBehaviour
                 }
                 break;
             case 53:
-                if (!GameManager.instance.check_tanni(3))
+                if (!GameManager.instance.check_tanni(4))
                 {
                     GameManager.instance.add_remove_tanni(1);
                 }
