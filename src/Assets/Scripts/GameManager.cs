@@ -324,8 +324,7 @@ public class GameManager : MonoBehaviour
         if (deck_id < 0) {
             deck_id = 0;
         }
-        int a = deck_id;
-        Debug.Log("deck_id" + a);
+        Debug.Log("deck_id" + deck_id);
         int[][] IDOfCards = new int[][] { 
             new int[15] {1,2,3,4,5,6,7,8,9,10,11,13,37,38,39},
             new int[15] {12,14,15,16,17,18,19,20,21,22,23,24,25,26,27}, 
@@ -342,7 +341,7 @@ public class GameManager : MonoBehaviour
         };
 
         List<int> card_id_list = new List<int>();
-        card_id_list = Random_deck(card_id_list, a, IDOfCards, NumberOfCards);
+        card_id_list = Random_deck(card_id_list, deck_id, IDOfCards, NumberOfCards);
         int card_index = 0;
 
         foreach(int id in card_id_list)
@@ -759,44 +758,40 @@ public class GameManager : MonoBehaviour
     {
         if (model.ally)
         {
-            string str = "";
-            CardModel ammodel = null;
+            CardModel field_model = null;
             foreach (CardModel card in player_0.my_field)
             {
-                str = str + card.name + "$" + card.deck_id.ToString() + " : ";
                 if (model.deck_id == card.deck_id)
                 {
-                    ammodel = card;
+                    field_model = card;
                 }
 
             }
-            Debug.Log("remove : " + ammodel?.name);
-            if (ammodel == null)
+            Debug.Log("remove : " + field_model?.name);
+            if (field_model == null)
             {
                 Debug.Log("remove field listでnull");
             }
 
-            player_0.my_field.Remove(ammodel);
+            player_0.my_field.Remove(field_model);
         }
         else if (!model.ally)
         {
-            string str = "";
-            CardModel ammodel = null;
+            CardModel field_model = null;
             foreach (CardModel card in player_1.my_field)
             {
-                str = str + card.name + "$" + card.deck_id.ToString() + " : ";
                 if (model.deck_id == card.deck_id)
                 {
-                    ammodel = card;
+                    field_model = card;
                 }
 
             }
-            Debug.Log("remove : " + ammodel?.name);
-            if (ammodel == null)
+            Debug.Log("remove : " + field_model?.name);
+            if (field_model == null)
             {
                 Debug.Log("remove field listでnull");
             }
-            player_1.my_field.Remove(ammodel);
+            player_1.my_field.Remove(field_model);
         }
 
     }
@@ -865,7 +860,7 @@ public class GameManager : MonoBehaviour
     //効果でカードを引く
     public void Draw_select(Transform hand, player_class player,CardModel card)
     {
-        int a = 0;
+        int index = 0;
         if (player.deck.Count == 0)
         {
             show_message("山札がもうありません");
@@ -878,12 +873,12 @@ public class GameManager : MonoBehaviour
             {
                 if (deck_card.deck_id == card.deck_id)
                 {
-                    player.deck.RemoveAt(a);
+                    player.deck.RemoveAt(index);
                     CreateCard(deck_card, hand);
                     player.my_hand.Add(card);
                     break;
                 }
-                a++;
+                index++;
             }
 
         }
@@ -1070,7 +1065,7 @@ public class GameManager : MonoBehaviour
         add_default_mana();
         
         //マナを回復する処理
-        add_nama();
+        add_mana();
         
 
         //ターン数を増やす
@@ -1084,8 +1079,8 @@ public class GameManager : MonoBehaviour
                 //フィールドにいるカードに対し
                 if (!(game_situation.turn_cnt - my_card.turncnt < 1))
                 {
-                    CardController test_card = my_card.game_obj.GetComponent<CardController>();
-                    test_card.view.canAtkView(test_card);
+                    CardController field_card = my_card.game_obj.GetComponent<CardController>();
+                    field_card.view.canAtkView(field_card);
                 }
             }
         }
@@ -1139,7 +1134,7 @@ public class GameManager : MonoBehaviour
         if (game_situation.Enemy_Current_mana < 10)
         {
             //エネミーのマナを回復する処理
-            add_ememynama();
+            add_enemy_mana();
         }
         
         Debug.Log("enemy_turn mana=" + game_situation.Enemy_Current_mana);
@@ -1193,29 +1188,28 @@ public class GameManager : MonoBehaviour
 
     public void enemy_field_syn(CardModel card,bool death)
     {
-        CardController[] myhandcard = enemyField.GetComponentsInChildren<CardController>();
-        CardController[] playerfieldcard = playerField.GetComponentsInChildren<CardController>();
+        CardController[] enemyfieldcard = enemyField.GetComponentsInChildren<CardController>();
 
         if (death) {
             remove_field_list(card);
             card.game_obj.GetComponent<CardController>().DestroyCard(card.game_obj.GetComponent<CardController>(), instance.player_1);
-            CardController r = null;
-            foreach (CardController data in myhandcard)
+            CardController dead_card = null;
+            foreach (CardController data in enemyfieldcard)
             {
                 if (card.deck_id == data.model.deck_id)
                 {
-                    r = data;
+                    dead_card = data;
                 }
             }
 
-            if (r != null)
+            if (dead_card != null)
             {
-                r.DestroyCard(r, player_1);
+                dead_card.DestroyCard(dead_card, player_1);
             }
         }
         else
         {
-            if (myhandcard.Length < 5)
+            if (enemyfieldcard.Length < 5)
             {
                 add_field_list(card);
                 CreateCard(card, enemyField);
@@ -1225,22 +1219,21 @@ public class GameManager : MonoBehaviour
 
     public void player_field_syn(CardModel card, bool death)
     {
-        CardController[] myhandcard = enemyField.GetComponentsInChildren<CardController>();
         CardController[] playerfieldcard = playerField.GetComponentsInChildren<CardController>();
 
         if (death) {
             remove_field_list(card);
             
-            CardController l = null;
+            CardController dead_card = null;
             foreach (CardController data in playerfieldcard)
             {
                 if (card.deck_id == data.model.deck_id)
                 {
-                    l = data;
+                    dead_card = data;
                 }
             }
 
-            l.DestroyCard(l, player_0);
+            dead_card.DestroyCard(dead_card, player_0);
         }
         else {
             if (playerfieldcard.Length < 5)
@@ -1251,15 +1244,14 @@ public class GameManager : MonoBehaviour
         }
     }
     public void enemy_item_syn(CardModel card, bool death) {
-        CardController[] myhandcard = enemyItemzone.GetComponentsInChildren<CardController>();
-        CardController[] playerfieldcard = PlayerItemZone.GetComponentsInChildren<CardController>();
+        CardController[] enemyitemcard = enemyItemzone.GetComponentsInChildren<CardController>();
 
         if (death) {
             card.ally = !card.ally;
             remove_field_list(card);
             card.game_obj.GetComponent<CardController>().DestroyCard(card.game_obj.GetComponent<CardController>(), instance.player_1);
         } else {
-            if (myhandcard.Length < 5) {
+            if (enemyitemcard.Length < 5) {
                 add_field_list(card);
                 CreateCard(card, enemyItemzone);
             }
@@ -1283,7 +1275,7 @@ public class GameManager : MonoBehaviour
     }
 
     //マナが基本マナのコストで満たされる
-    void add_nama()
+    void add_mana()
     {
         //ターンごとのマナーの回復処理
         //現在のマナを現在の基本マナ回復させる
@@ -1295,7 +1287,7 @@ public class GameManager : MonoBehaviour
     }
 
     //enemyのマナが基本マナで満たされる
-    void add_ememynama()
+    void add_enemy_mana()
     {
          game_situation.Enemy_Current_mana = game_situation.Enemy_Default_mana;
     }
@@ -1427,7 +1419,6 @@ public class GameManager : MonoBehaviour
             
             receive_list.Add(callback_model);
             Debug.Log("add" + callback_model.name);
-            remove_ = null;
             
             
 
@@ -1492,8 +1483,8 @@ public class GameManager : MonoBehaviour
     //召喚酔い解除
     public void can_first_att(CardModel model)
     {
-        CardController[] PlayerHand = playerField.GetComponentsInChildren<CardController>();
-        foreach (CardController card in PlayerHand)
+        CardController[] PlayerFieldCards = playerField.GetComponentsInChildren<CardController>();
+        foreach (CardController card in PlayerFieldCards)
         {
 
             if (card.model.deck_id == model.deck_id)
@@ -1513,8 +1504,8 @@ public class GameManager : MonoBehaviour
     {
         
         
-        CardController[] PlayerHand = enemyField.GetComponentsInChildren<CardController>();
-        foreach(CardController card in PlayerHand)
+        CardController[] EnemyFieldCards = enemyField.GetComponentsInChildren<CardController>();
+        foreach(CardController card in EnemyFieldCards)
         {
             
             if(card.model.deck_id == model.deck_id)
@@ -1622,8 +1613,6 @@ public class GameManager : MonoBehaviour
 
                     }
                     model.casted = true;
-                    
-                    model.casted = true;
                 }
             }
             else if (model.isAmmulet)
@@ -1649,7 +1638,6 @@ public class GameManager : MonoBehaviour
                         contoroler.cast_skil();
 
                     }
-                    model.casted = true;
                     model.casted = true;
 
                 }
@@ -3046,11 +3034,10 @@ public class GameManager : MonoBehaviour
     {
         Debug.Log("Cpu ATK TO Player!!!!!");
         Debug.Log(player_1.player_hp);
-        bool isDefeat = false;
         int hp = player_0.player_hp;
         
         //もし..相手のプレイヤーのHPを計算して倒せるなら倒す処理
-        if (hp==0||isDefeat)
+        if (hp==0)
         {
             Debug.Log("playerを撃破しました。");
             Debug.Log("あなたの負けです....");
@@ -3077,7 +3064,6 @@ public class GameManager : MonoBehaviour
         {
             hp = 0;
             Debug.Log("playerを現在撃破可能です。");
-            isDefeat = true;
         }
 
         player_0.player_hp = hp;
@@ -3132,9 +3118,9 @@ public class GameManager : MonoBehaviour
     {
         if (isplayer)
         {
-            CardController[] PlayerHand = playerField.GetComponentsInChildren<CardController>();
+            CardController[] PlayerFieldCards = playerField.GetComponentsInChildren<CardController>();
             CardController[] PlayerItemCards = PlayerItemZone.GetComponentsInChildren<CardController>();
-            foreach (CardController card in PlayerHand)
+            foreach (CardController card in PlayerFieldCards)
             {
                 if (card != null)
                 {
@@ -3162,8 +3148,8 @@ public class GameManager : MonoBehaviour
 
         if (!isplayer)
         {
-            CardController[] EnemyHand = enemyField.GetComponentsInChildren<CardController>();
-            foreach (CardController card in EnemyHand)
+            CardController[] EnemyFieldCards = enemyField.GetComponentsInChildren<CardController>();
+            foreach (CardController card in EnemyFieldCards)
             {
                 if (card != null)
                 {
@@ -3258,8 +3244,8 @@ public class GameManager : MonoBehaviour
     {
 
         
-        CardController[] Mydeck = CemeteryPanel.GetComponentsInChildren<CardController>();
-        foreach (CardController data in Mydeck)
+        CardController[] SelectCards = CemeteryPanel.GetComponentsInChildren<CardController>();
+        foreach (CardController data in SelectCards)
         {
             data.GetComponent<CardMovement>().EndSelectList();
         }
