@@ -308,16 +308,14 @@ public class ability : MonoBehaviour
         switch (card_id)
         {
             case 1:
-                List<CardModel> list_ = new List<CardModel>();
-                list_ = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null,GameManager.instance.player_1.my_field) ;
+                List<CardModel> list_ = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null,GameManager.instance.player_1.my_field) ;
                 StartCoroutine(GameManager.instance.select_card(list_, 2, 5, "相手の手札に戻すカード", model));
                 cardModel = new CardModel(1);
                 GameManager.instance.ShowSkilInfo(cardModel);
                 break;
             case 2:
                 GM = GameObject.Find("GameManager");
-                List<CardModel> list_destroy = new List<CardModel>();
-                list_destroy = GameManager.instance.serch_list_of_limit(true, false, false, true, null, false, false, null, GameManager.instance.player_1.my_field);
+                List<CardModel> list_destroy = GameManager.instance.serch_list_of_limit(true, false, false, true, null, false, false, null, GameManager.instance.player_1.my_field);
                 StartCoroutine(GameManager.instance.select_card(list_destroy, 1, 2, "破壊するモンスターを選んでください", model)) ;
 
                 if (GameManager.instance.game_situation.Default_mana >= 10)
@@ -336,8 +334,7 @@ public class ability : MonoBehaviour
                 {
                     break;
                 }
-                int num = 0;
-                CardModel next_card = GameManager.instance.player_0.deck[num];
+                CardModel next_card = GameManager.instance.player_0.deck[0];
                 GameManager.instance.player_0.deck.Remove(next_card);
                 Debug.Log("next_card" + next_card.name);
                 GameManager.instance.nocost_cast(next_card);
@@ -357,8 +354,7 @@ public class ability : MonoBehaviour
                 break;
             case 6:
                 GM = GameObject.Find("GameManager");
-                List<CardModel> list_destroy2 = new List<CardModel>();
-                list_destroy2 = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null, GameManager.instance.player_1.my_field);
+                List<CardModel> list_destroy2 = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null, GameManager.instance.player_1.my_field);
                 StartCoroutine(GameManager.instance.select_card(list_destroy2, 1, 2, "破壊するモンスターを選んでください", model));
 
                 model.casted = true;
@@ -369,8 +365,8 @@ public class ability : MonoBehaviour
                 model.casted = true;
                 break;
             case 8:
-                CardController[] array1 = GameManager.instance.playerHand.GetComponentsInChildren<CardController>();
-                int r = Random.Range(0, array1.Length);
+                CardController[] hand_cards = GameManager.instance.playerHand.GetComponentsInChildren<CardController>();
+                int r = Random.Range(0, hand_cards.Length);
                 GameManager.instance.card_lost(r);
                 Debug.Log("カードを失った!!");
                 CardModel draw_card = null;
@@ -499,20 +495,20 @@ public class ability : MonoBehaviour
                 break;
             case 17:
                 model.skill_finish = false;
-                CardController[] array_destroy = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
-                for (var i = 0; i < 5 -array_destroy.Length; i++)
+                CardController[] cards_to_destroy = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
+                for (var i = 0; i < 5 -cards_to_destroy.Length; i++)
                 {
-                    CardModel empty = new CardModel(22);
-                    empty.ally = true; 
-                    GameManager.instance.nocost_cast(empty);
+                    CardModel student = new CardModel(22);
+                    student.ally = true; 
+                    GameManager.instance.nocost_cast(student);
                 }
                 GameManager.instance.DestroyAllCard(true);
                 model.skill_finish = true;
                 break;
             case 18:
                 model.skill_finish = false;
-                CardController[] array3 = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
-                for (var i = 0; i < 4 - array3.Length; i++)
+                CardController[] field_cards = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
+                for (var i = 0; i < 4 - field_cards.Length; i++)
                 {
                     GameManager.instance.Draw_skill();
                 }
@@ -600,10 +596,10 @@ public class ability : MonoBehaviour
                 
                 if (GameManager.instance.FieldItemCount > 0)      
                 {
-                    List<CardModel> FieldCard = GameManager.instance.serch_list_of_limit(false, true, false, false, null, false, false, null, GameManager.instance.player_0.deck);
-                    if (FieldCard.Count > 0)
+                    List<CardModel> DeckItem = GameManager.instance.serch_list_of_limit(false, true, false, false, null, false, false, null, GameManager.instance.player_0.deck);
+                    if (DeckItem.Count > 0)
                     {
-                        GameManager.instance.Draw_select(GameManager.instance.playerHand,GameManager.instance.player_0,FieldCard[0]);
+                        GameManager.instance.Draw_select(GameManager.instance.playerHand,GameManager.instance.player_0,DeckItem[0]);
                     }
                     model.con = con;
                     model.power += 1;
@@ -749,8 +745,7 @@ public class ability : MonoBehaviour
                 GameManager.instance.ShowSkilInfo(cardModel);
                 break;
             case 37:
-                List<CardModel> monster = new List<CardModel>();
-                monster = GameManager.instance.serch_list_of_limit(true, false,false, false, null, false, false, null,GameManager.instance.player_0.deck);
+                List<CardModel> monster = GameManager.instance.serch_list_of_limit(true, false,false, false, null, false, false, null,GameManager.instance.player_0.deck);
                 if (monster.Count > 0)
                 {
                     GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, monster[0]);
@@ -761,8 +756,7 @@ public class ability : MonoBehaviour
                 break;
             case 38:
                 GameManager.instance.recovery_dafault_mana(1);
-                List<CardModel> magic = new List<CardModel>();
-                magic = GameManager.instance.serch_list_of_limit(false, false, true, false, null, false, false, null, GameManager.instance.player_0.deck);
+                List<CardModel> magic = GameManager.instance.serch_list_of_limit(false, false, true, false, null, false, false, null, GameManager.instance.player_0.deck);
                 if (magic.Count > 0)
                 {
                     GameManager.instance.Draw_select(GameManager.instance.playerHand, GameManager.instance.player_0, magic[0]);
@@ -807,7 +801,7 @@ public class ability : MonoBehaviour
                 break;
             case 47:
                 GameManager.instance.add_remove_tanni(2);
-                int r1 = UnityEngine.Random.Range(1, 3);
+                int r1 = Random.Range(1, 3);
                 if (r1 == 1)
                 {
                     CardModel chara = new CardModel(45);
@@ -869,8 +863,7 @@ public class ability : MonoBehaviour
                 if (GameManager.instance.check_tanni(3))
                 {
                     GameManager.instance.add_remove_tanni(-3);
-                    List<CardModel> monster_destroy3 = new List<CardModel>();
-                    monster_destroy3 = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null, GameManager.instance.player_1.my_field);
+                    List<CardModel> monster_destroy3 = GameManager.instance.serch_list_of_limit(true, false, false, false, null, false, false, null, GameManager.instance.player_1.my_field);
                     StartCoroutine(GameManager.instance.select_card(monster_destroy3, 1, 2, "破壊するモンスターを選んでください", model));
                 }
                 break;
@@ -882,7 +875,6 @@ public class ability : MonoBehaviour
                 }
                 break;
             case 54:
-                model.con = con;
                 model.con = con;
                 model.power += GameManager.instance.player_0.tanni;
                 model.defence += GameManager.instance.player_0.tanni;
@@ -900,8 +892,7 @@ public class ability : MonoBehaviour
             case 56:
                 break;
             case 57:
-                int num_drow = GameManager.instance.player_1.my_field.Count;
-                GameManager.instance.add_remove_tanni(num_drow);
+                GameManager.instance.add_remove_tanni(GameManager.instance.player_1.my_field.Count);
                 break;
         }
         model.casted = true;
@@ -957,7 +948,6 @@ public class ability : MonoBehaviour
                     GameManager.instance.add_remove_tanni(-2);
                     model.con = con;
                     model.power += 3;
-                    model.defence = model.defence;
                     con.model = model;
                     con.view_calc(model);
                     if (GameManager.instance.is_online)
@@ -970,7 +960,7 @@ public class ability : MonoBehaviour
     }
     public void turn_end_skill(int card_id ,CardModel model)
     {
-        CardController[] array = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
+        CardController[] field_cards = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
         switch (card_id)
         {
             case 4:
@@ -995,11 +985,11 @@ public class ability : MonoBehaviour
                 if (GameManager.instance.playerField.childCount == 1)
                 {
                     CardController destroy_full = null;
-                    foreach (CardController a in array)
+                    foreach (CardController card in field_cards)
                     {
-                        if (a.model.deck_id == model.deck_id)
+                        if (card.model.deck_id == model.deck_id)
                         {
-                            destroy_full = a;
+                            destroy_full = card;
                         }
                     }
                     GameManager.instance.remove_field_list(model);
@@ -1023,11 +1013,11 @@ public class ability : MonoBehaviour
                     cardModel = new CardModel(23);
                     GameManager.instance.ShowSkilInfo(cardModel);
                     CardController destroy_full = null;
-                    foreach (CardController a in array)
+                    foreach (CardController card in field_cards)
                     {
-                        if (a.model.deck_id == model.deck_id)
+                        if (card.model.deck_id == model.deck_id)
                         {
-                            destroy_full = a;
+                            destroy_full = card;
                         }
                     }
                     GameManager.instance.remove_field_list(model);
@@ -1050,7 +1040,7 @@ public class ability : MonoBehaviour
     }
     public void turn_start_skill(int card_id, CardController con, CardModel model)
     {
-        CardController[] array = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
+        CardController[] field_cards = GameManager.instance.playerField.GetComponentsInChildren<CardController>();
 
         switch (card_id)
         {
@@ -1068,11 +1058,11 @@ public class ability : MonoBehaviour
                 if (GameManager.instance.playerField.childCount == 1)
                 {
                     CardController destroy_full = null;
-                    foreach(CardController a in array)
+                    foreach(CardController card in field_cards)
                     {
-                        if(a.model.deck_id == model.deck_id)
+                        if(card.model.deck_id == model.deck_id)
                         {
-                            destroy_full = a;
+                            destroy_full = card;
                         }
                     }
                     GameManager.instance.remove_field_list(model);
