@@ -15,11 +15,11 @@ public class ClickCard : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData data)
     {
         Debug.Log("ooooooooooooajgasgjg");
-        CardController throw_card = this.GetComponent<CardController>();
-        if (throw_card.model.is_select == true)
+        CardController clicked_card = this.GetComponent<CardController>();
+        if (clicked_card.model.is_select == true)
         {
             SelectedYes = false;
-            GameManager.instance.startselect(throw_card);
+            GameManager.instance.startselect(clicked_card);
         }
         
     }

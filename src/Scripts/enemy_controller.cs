@@ -44,9 +44,7 @@ public class enemy_controller : MonoBehaviour
     
 public void attack_player(int power)
     {
-        int enemy_hp=100;
-        GameManager gamemanagerScript = gamemanager.GetComponent<GameManager>();
-        enemy_hp = GameManager.instance.player_1.player_hp;
+        int enemy_hp = GameManager.instance.player_1.player_hp;
 
         Debug.Log("enemy_hp " + enemy_hp.ToString());
 

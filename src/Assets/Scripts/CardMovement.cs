@@ -32,9 +32,9 @@ public class CardMovement : MonoBehaviour, IDragHandler, IEventSystemHandler, IB
     public void OnPointerClick(PointerEventData eventData)
     {
 
-        CardController model = GetComponent<CardController>();
+        CardController card = GetComponent<CardController>();
         CardView view = GetComponent<CardView>();
-        view.view_card_info(model);
+        view.view_card_info(card);
     }
     public void attck_enemy_anim(player_class target)
     {
@@ -124,8 +124,7 @@ public class CardMovement : MonoBehaviour, IDragHandler, IEventSystemHandler, IB
             Debug.Log("now" + gameObject.transform.position.x + "  " + gameObject.transform.position.y);
 
             transform.SetParent(cardParent, false);
-            var cardmodel = GetComponent<CardController>();
-            cardmodel.model.anim_finish_flag = true;
+            cardController.model.anim_finish_flag = true;
         }
     }
 

@@ -116,8 +116,8 @@ public class CardView : MonoBehaviour
             destroy_anim.enabled = true;
             if(destroy_anim.enabled==true)
             {
-            play_gif para = destroy_anim.GetComponent<play_gif>();
-            para.start_gif();
+            play_gif gif = destroy_anim.GetComponent<play_gif>();
+            gif.start_gif();
             }
         }
     }

@@ -6,14 +6,12 @@ public class attack_enemy : MonoBehaviour, IDropHandler
     public AudioClip punch_SE;
     public void OnDrop(PointerEventData eventData)
     {
-        GameObject obj = eventData.pointerCurrentRaycast.gameObject;
-
         //attack_to button
         CardController attackCard = eventData.pointerDrag.GetComponent<CardController>();
-        enemy_controller attackedCard = GetComponent<enemy_controller>();
-        CardView a=new CardView();
+        enemy_controller attackedPlayer = GetComponent<enemy_controller>();
+        CardView cardview=new CardView();
 
-        if (attackedCard != null && attackCard.model.is_field && attackCard.model.isMonster && (attackCard.model.now_att_count < attackCard.model.can_att_count) && !(GameManager.instance.CheckShielderExists())&&(attackCard.model.summon_first==false))
+        if (attackedPlayer != null && attackCard.model.is_field && attackCard.model.isMonster && (attackCard.model.now_att_count < attackCard.model.can_att_count) && !(GameManager.instance.CheckShielderExists())&&(attackCard.model.summon_first==false))
         {
             if(!attackCard.model.cant_att_to_player)
             {
@@ -22,13 +20,13 @@ public class attack_enemy : MonoBehaviour, IDropHandler
             GameManager.instance.AttackedCardList.Add(attackCard);
             if ((attackCard.model.now_att_count) == (attackCard.model.can_att_count))
             {
-                a.CardWoYokonisuru(attackCard);
+                cardview.CardWoYokonisuru(attackCard);
             }
             if (GameManager.instance.is_online)
             {
                 net_controller.instance.send_player_att_anim(attackCard.model);
             }
-            attackedCard.attack_player(attackCard.model.power);
+            attackedPlayer.attack_player(attackCard.model.power);
             attackCard.movement.attck_enemy_anim(GameManager.instance.player_1);
             GameManager.instance.PlaySE(punch_SE);
 
