@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the solo jobs rest on.</summary>
+/// <summary>The rules that a solo game rests on.</summary>
 public class RuleTests
 {
     [Theory]

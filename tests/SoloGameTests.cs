@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of a solo game, typed in as a user would.</summary>
-public class SoloJobTests
+/// <summary>A solo game, one test for each thing a player does, typed in as a user would.</summary>
+public class SoloGameTests
 {
     [Fact]
     public void ChoosingDeckAndAvatarStartsTheGame()
