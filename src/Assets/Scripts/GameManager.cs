@@ -481,8 +481,6 @@ public class GameManager : MonoBehaviour
         card_model.game_obj = card.gameObject;
         card_model.con = card.gameObject.GetComponent<CardController>();
 
-        card.model = card_model;
-        card_model = card.model;
         card.view_calc(card_model);
 
 
